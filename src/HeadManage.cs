@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds a material set in the editor.
+/// </summary>
+public class HeadManage : MonoBehaviour
+{
+    public Material material;
+}
