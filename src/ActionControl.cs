@@ -1,6 +1,17 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
+
+public enum State
+{
+    None,
+    BeDrag,
+    Lift,
+    Throw,
+    BeThrow,
+    Down,
+    Escape
+}
+
 /// <summary>
 /// Grab, lift, throw and escape states for one ragdoll. The grabbed player runs Flip to pull its
 /// neck and leg onto the grabber's hands.

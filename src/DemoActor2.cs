@@ -6,6 +6,14 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
+public enum ActorStatus
+{
+    Normal,
+    Raising,
+    BeRaised,
+    Flying
+}
+
 public class DemoActor2 : MonoBehaviour, IPunObservable
 {
     private float m_Distance;

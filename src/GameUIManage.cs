@@ -169,22 +169,18 @@ public class GameUIManage : MonoBehaviour
                     break;
                 case 4:
                     UserDataManagement.PlayerScoreChange(false, 10);//加分减分
-                    isadd = true;
                     addLevel.text = " - 10";
                     break;
                 case 5:
                     UserDataManagement.PlayerScoreChange(false, 20);//加分减分
-                    isadd = true;
                     addLevel.text = " - 20";
                     break;
                 case 6:
                     UserDataManagement.PlayerScoreChange(false, 30);//加分减分
-                    isadd = true;
                     addLevel.text = " - 30";
                     break;
                 case 7:
                     UserDataManagement.PlayerScoreChange(false, 40);//加分减分
-                    isadd = true;
                     addLevel.text = " - 40";
                     break;
                 default:
@@ -197,8 +193,7 @@ public class GameUIManage : MonoBehaviour
             UserDataManagement.PlayerScoreChange(false, 40);
         }
 
-        // isadd is true for every rank from 1 to 7, so losses in ranks 4-7 are also shown green;
-        // only rank 8 or worse is red.
+        // Gains (ranks 1-3) show green, losses red.
         addLevel.color = isadd ? Color.green : Color.red;
         levelLabel.text = UserDataManagement.GetPlayerScore().ToString();
         AddGameCount();
@@ -266,9 +261,8 @@ public class GameUIManage : MonoBehaviour
             {
                 timeLabel.text = "GO";
                 timeLabel.transform.localScale = Vector3.one;
-                // CancelInvoke with no name also cancels other pending Invokes on this component,
-                // such as HideTipLabel or BackLobby.
-                CancelInvoke();
+                // Only the countdown stops; HideTipLabel or BackLobby may still be pending.
+                CancelInvoke("Time_count");
                 StartCoroutine(CountDown());
             }
             else if (timeWait > 0)
@@ -281,7 +275,7 @@ public class GameUIManage : MonoBehaviour
         }
         else
         {
-            CancelInvoke();
+            CancelInvoke("Time_count");
             countDownNode.SetActive(false);
         }
     }
@@ -365,8 +359,8 @@ public class GameUIManage : MonoBehaviour
         else//没赢情况
         {
             int gameCount = UserDataManagement.GetEndGameCount();
-            // Interstitials depend on the finished game count: 4 or 5 and 6-8 use rising values,
-            // counts up to 3 and exactly 9 show none.
+            // Interstitials depend on the finished game count: 4, 5, 6-8 and 9 or more use rising
+            // values; counts up to 3 show none.
             if (gameCount == 4)
             {
                 AdsController.mInstance.ShowInterstitial(250);
@@ -379,7 +373,7 @@ public class GameUIManage : MonoBehaviour
             {
                 AdsController.mInstance.ShowInterstitial(350);
             }
-            else if (gameCount > 9)
+            else if (gameCount >= 9)
             {
                 AdsController.mInstance.ShowInterstitial(500);
             }

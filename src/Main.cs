@@ -1,7 +1,6 @@
 using UnityEngine;
 using Photon.Pun;
 using Photon.Realtime;
-using Photon.Pun.Demo.Cockpit;
 /// <summary>
 /// 本代码分为三个部分
 /// 1. 建立房间

@@ -5,7 +5,7 @@ using Photon.Pun;
 /// Turns flags into edge queries (Press/Release) and level queries (Hold). For views not owned
 /// here, the flags come from the gap between the synced network position and the current position.
 /// </summary>
-public class CharacterInputDemo : MonoBehaviour
+public class CharacterInput : MonoBehaviour
 {
     private PhotonView photonView;
     DemoActor2 actor;
@@ -14,6 +14,7 @@ public class CharacterInputDemo : MonoBehaviour
     private bool fire, special;
     private bool jump;
     private bool bthrow;
+    private bool crouch;
 
     private bool wasJump;
     private bool wasFire;
@@ -22,8 +23,10 @@ public class CharacterInputDemo : MonoBehaviour
     private bool wasLeft;
     private bool wasRight;
     private bool wasThrow;
+    private bool wasCrouch;
 
     public int controllerID;
+    public bool isBot;
 
     void Start()
     {
@@ -46,6 +49,10 @@ public class CharacterInputDemo : MonoBehaviour
             this.wasJump = this.jump;
             this.wasUp = this.up;
             this.up = this.down = this.left = this.right = this.fire = this.jump = bthrow = false;
+            this.wasCrouch = this.crouch;
+            // The local player's presses come from the match buttons; a bot presses nothing here.
+            this.fire = !isBot && InputReader.TakeFire();
+            this.crouch = !isBot && InputReader.TakeCrouch();
         }
         else {
             this.wasLeft = this.left;
@@ -80,6 +87,11 @@ public class CharacterInputDemo : MonoBehaviour
     public bool PressFire()
     {
         return this.fire && !this.wasFire;
+    }
+
+    public bool PressCrouch()
+    {
+        return this.crouch && !this.wasCrouch;
     }
 
     public bool ReleaseFire()
