@@ -171,7 +171,6 @@ namespace UnityEngine
         internal bool awoken;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
         public Transform transform => gameObject.transform;
-        public string tag => gameObject.tag;
         public bool CompareTag(string t) => gameObject.CompareTag(t);
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
@@ -235,9 +234,8 @@ namespace UnityEngine
         public Quaternion localRotation = Quaternion.identity;
         public Vector3 localScale = Vector3.one;
 
-        public Transform parent { get => parentT; set => SetParent(value); }
+        public Transform parent => parentT;
         public Transform root => parentT is null ? this : parentT.root;
-        public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
@@ -273,10 +271,9 @@ namespace UnityEngine
             get => parentT is null ? localRotation : parentT.rotation * localRotation;
             set => localRotation = parentT is null ? value : Quaternion.Inverse(parentT.rotation) * value;
         }
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+        public Vector3 eulerAngles => rotation.eulerAngles;
         public Vector3 forward => rotation * Vector3.forward;
         public Vector3 up => rotation * Vector3.up;
-        public Vector3 right => rotation * Vector3.right;
     }
 
     public static class EngineHost
@@ -543,7 +540,6 @@ namespace UnityEngine
         public static Vector3 one => new Vector3(1, 1, 1);
         public static Vector3 up => new Vector3(0, 1, 0);
         public static Vector3 forward => new Vector3(0, 0, 1);
-        public static Vector3 right => new Vector3(1, 0, 0);
         public float sqrMagnitude => x * x + y * y + z * z;
         public float magnitude => (float)Math.Sqrt(sqrMagnitude);
         public Vector3 normalized => magnitude > 1e-5f ? this / magnitude : zero;
