@@ -58,14 +58,17 @@ public class MatchTests
     {
         Play.Match(calm: false);
         Program.Wait(1.5f);
-        // Bots may spawn on one point; take a target standing alone, so the bot's ray meets only it.
-        bool alone(DemoActor2 t, DemoActor2 bot) => t != null && DemoActor2.GetAllActors().All(a =>
-            a == t || a == bot || Vector3.Distance(a.bodyTransform.position, t.bodyTransform.position) > 0.5f);
-        var bot = Play.Bots.First(b => alone(b.GetComponent<BotAI>().target, b));
+        var bot = Play.Bots.First(b => b.actorStatus == ActorStatus.Normal && b.GetComponent<BotAI>().target?.actorStatus == ActorStatus.Normal);
         var target = bot.GetComponent<BotAI>().target;
-        foreach (var other in Play.Bots.Where(b => b != bot)) other.GetComponent<BotAI>().enabled = false;
+        // Bots may spawn on one point: the others step far aside, so the bot's ray meets only its target.
+        foreach (var other in DemoActor2.GetAllActors().Where(a => a != bot && a != target))
+        {
+            other.bodyTransform.position += new Vector3(0, 0, 40);
+            if (other.IsBot()) other.GetComponent<BotAI>().enabled = false;
+        }
         Play.Do("approach " + bot.ViewId + " " + Play.Id(target));
-        Program.Wait(0.6f);
+        // The bot decides twice a second; look right after its first decision, before it can drop the target.
+        for (int frame = 0; frame < 40 && bot.actorStatus == ActorStatus.Normal; frame++) Program.Wait(Program.Frame);
         Assert.Equal(ActorStatus.Raising, bot.actorStatus);
         Assert.Equal(ActorStatus.BeRaised, target.actorStatus);
     }
