@@ -82,15 +82,16 @@ public static class Program
     {
         var words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
         string arg(int i) => words.Length > i ? words[i] : null;
+        float seconds(int i) => float.TryParse(arg(i), NumberStyles.Float, CultureInfo.InvariantCulture, out var t) ? t : 1;
         switch (words[0])
         {
             case "show": return null;
-            case "wait": Wait(float.Parse(arg(1) ?? "1", CultureInfo.InvariantCulture)); return null;
+            case "wait": Wait(seconds(1)); return null;
             case "play": EngineHost.Click("play"); Wait(0.2f); return null;
             case "hold":
                 var key = arg(1) == "S" ? KeyCode.S : KeyCode.W;
                 EngineHost.keys.Add(key);
-                Wait(float.Parse(arg(2) ?? "1", CultureInfo.InvariantCulture));
+                Wait(seconds(2));
                 EngineHost.keys.Remove(key);
                 Wait(0.1f);
                 return null;
