@@ -332,8 +332,8 @@ namespace UnityEngine
             Time.time += deltaTime;
             Time.realtimeSinceStartup += deltaTime;
             foreach (var b in Running()) if (!b.started && b.isActiveAndEnabled) { b.started = true; Send(b, "Start"); }
-            foreach (var b in Running()) if (b.started && b.isActiveAndEnabled) Send(b, "FixedUpdate");
-            foreach (var b in Running()) if (b.started && b.isActiveAndEnabled) Send(b, "Update");
+            Phase("FixedUpdate");
+            Phase("Update");
             foreach (var i in invokes.Where(i => i.at <= Time.time).OrderBy(i => i.at).ToList())
             {
                 if (!invokes.Contains(i)) continue;
@@ -344,8 +344,8 @@ namespace UnityEngine
             foreach (var co in coroutines.ToList())
                 if (!co.owner || !co.owner.gameObject.activeInHierarchy) coroutines.Remove(co);
                 else if (co.resumeAt <= Time.time && !Advance(co)) coroutines.Remove(co);
-            foreach (var b in Running()) if (b.started && b.isActiveAndEnabled) Send(b, "LateUpdate");
-            foreach (var b in Running()) if (b.started && b.isActiveAndEnabled) Send(b, "OnGUI");
+            Phase("LateUpdate");
+            Phase("OnGUI");
             clicks.Clear();
             FrameEnd?.Invoke();
             while (toDestroy.Count > 0)
@@ -355,6 +355,11 @@ namespace UnityEngine
                 Object.DestroyImmediate(obj);
             }
             if (sceneToLoad >= 0) BuildScene();
+        }
+
+        static void Phase(string message)
+        {
+            foreach (var b in Running()) if (b.started && b.isActiveAndEnabled) Send(b, message);
         }
 
         static List<MonoBehaviour> Running() => live.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
