@@ -89,6 +89,7 @@ public static class Program
             case "wait": Wait(seconds(1)); return null;
             case "play": EngineHost.Click("play"); Wait(0.2f); return null;
             case "hold":
+                if (arg(1) != "W" && arg(1) != "S") return "hold takes the key W or S";
                 var key = arg(1) == "S" ? KeyCode.S : KeyCode.W;
                 EngineHost.keys.Add(key);
                 Wait(seconds(2));
@@ -119,6 +120,10 @@ public static class Program
                 var bounds = GameObject.Find("Bounds").GetComponent<Collider>();
                 actor.GetComponentInChildren<DeathTrigger>().gameObject.SendMessage("OnTriggerEnter", bounds);
                 Wait(0.1f);
+                return null;
+            case "disconnect":
+                PhotonNetwork.Disconnect();
+                Wait(2 * Frame);
                 return null;
         }
         var button = Object.FindObjectsOfType<UIButton>().FirstOrDefault(x => x.name == words[0]);
@@ -163,10 +168,13 @@ public static class Program
         foreach (var a in DemoActor2.GetAllActors().OrderBy(x => x.ViewId))
         {
             var ai = a.GetComponent<BotAI>();
-            s.Append($"  [{Id(a)}] {a.NickName} ({a.Country}) {a.actorStatus} {a.mActionControl.mState} score {a.Score}");
+            s.Append($"  [{Id(a)}] {a.NickName} ({a.Country}) {a.actorStatus} {a.mActionControl.mState} score {(PhotonNetwork.CurrentRoom == null ? "-" : a.Score)}");
             if (a.GetComponent<CharacterMovement>().crouching) s.Append(" crouching");
             if (a.championSprite != null && a.championSprite.gameObject.activeSelf) s.Append(" crown");
             if (ai != null) s.Append(" target ").Append(Id(ai.target));
+            var tag = a.HUDBar != null && a.HUDBar.gameObject.activeSelf ? a.HUDBar.GetComponent<UIPlayerHUDTransform>() : null;
+            if (tag != null)
+                s.Append(" tag ").Append(tag.m_NameLabel.gameObject.activeSelf ? $"\"{tag.m_NameLabel.text}\" " : "").Append(tag.m_Country_S.spriteName);
             s.Append('\n');
         }
         return s.ToString();
@@ -242,6 +250,7 @@ public static class Program
         lobby.isChooseObj.GetComponent<UISprite>().spriteName = "checkmark";
         lobby.acceptBtn = Button("accept", lobby.privacyNode, lobby.AcceptPrivacyClick);
         lobby.dataBtn = Button("data", lobby.privacyNode, lobby.DataClick);
+        Add<UIButton>("policy", lobby.privacyNode).gameObject.AddComponent<UIButtonClickURL>().url = "https://example.com/privacy-policy";
         lobby.dataNode = Go("DataPanel", ui, false);
         Button("closedata", lobby.dataNode, lobby.CloseDataPanel);
         Button("privacyurl", lobby.dataNode, lobby.OpenDataPrivacyUrl);
@@ -374,7 +383,7 @@ public static class Program
         action.rightHand = Add<CharacterMaintainHeight>("RightHand", body).gameObject;
         action.leftHand.AddComponent<Rigidbody>();
         action.rightHand.AddComponent<Rigidbody>();
-        root.AddComponent<UIPlayerHUD>();
+        SetField(root.AddComponent<UIPlayerHUD>(), "m_Head_D", neck.transform);
         root.AddComponent<CharacterLegs>();
         root.AddComponent<CharacterMovement>();
         if (bot)

@@ -2,8 +2,8 @@ using UnityEngine;
 using Photon.Pun;
 
 /// <summary>
-/// Turns flags into edge queries (Press/Release) and level queries (Hold). For views not owned
-/// here, the flags come from the gap between the synced network position and the current position.
+/// Turns flags into edge queries (Press/Release) and level queries (Hold). For bots and views not
+/// owned here, the flags come from the gap between the synced network position and the current position.
 /// </summary>
 public class CharacterInput : MonoBehaviour
 {
@@ -37,7 +37,7 @@ public class CharacterInput : MonoBehaviour
     void Update()
     {
 
-        if (photonView.IsMine)
+        if (photonView.IsMine && !isBot)
         {
             // Last frame's values are saved before clearing, so Press and Release compare this
             // frame with the previous one.
@@ -50,9 +50,9 @@ public class CharacterInput : MonoBehaviour
             this.wasUp = this.up;
             this.up = this.down = this.left = this.right = this.fire = this.jump = bthrow = false;
             this.wasCrouch = this.crouch;
-            // The local player's presses come from the match buttons; a bot presses nothing here.
-            this.fire = !isBot && InputReader.TakeFire();
-            this.crouch = !isBot && InputReader.TakeCrouch();
+            // The local player's presses come from the match buttons.
+            this.fire = InputReader.TakeFire();
+            this.crouch = InputReader.TakeCrouch();
         }
         else {
             this.wasLeft = this.left;

@@ -62,6 +62,13 @@ public class LobbyTests
     }
 
     [Fact]
+    public void ThePolicyButtonOpensThePolicyPage()
+    {
+        Play.Lobby();
+        Assert.Contains("[OpenURL] https://example.com/privacy-policy", Play.Output(() => Play.Do("policy")));
+    }
+
+    [Fact]
     public void BrowsingSkinsKeepsTheLastOwnedOneAndWraps()
     {
         var lobby = Play.Lobby();

@@ -59,18 +59,75 @@ public class MatchTests
         Play.Match(calm: false);
         Program.Wait(1.5f);
         var bot = Play.Bots.First(b => b.actorStatus == ActorStatus.Normal && b.GetComponent<BotAI>().target?.actorStatus == ActorStatus.Normal);
-        var target = bot.GetComponent<BotAI>().target;
-        // Bots may spawn on one point: the others step far aside, so the bot's ray meets only its target.
-        foreach (var other in DemoActor2.GetAllActors().Where(a => a != bot && a != target))
-        {
-            other.bodyTransform.position += new Vector3(0, 0, 40);
-            if (other.IsBot()) other.GetComponent<BotAI>().enabled = false;
-        }
+        var target = StepAsideAllBut(bot);
         Play.Do("approach " + bot.ViewId + " " + Play.Id(target));
         // The bot decides twice a second; look right after its first decision, before it can drop the target.
         for (int frame = 0; frame < 40 && bot.actorStatus == ActorStatus.Normal; frame++) Program.Wait(Program.Frame);
         Assert.Equal(ActorStatus.Raising, bot.actorStatus);
         Assert.Equal(ActorStatus.BeRaised, target.actorStatus);
+    }
+
+    /// <summary>Bots may spawn on one point: all but the bot and its target step far aside, so the bot's ray meets only its target.</summary>
+    static DemoActor2 StepAsideAllBut(DemoActor2 bot)
+    {
+        var target = bot.GetComponent<BotAI>().target;
+        foreach (var other in DemoActor2.GetAllActors().Where(a => a != bot && a != target))
+        {
+            other.bodyTransform.position += new Vector3(0, 0, 40);
+            if (other.IsBot()) other.GetComponent<BotAI>().enabled = false;
+        }
+        return target;
+    }
+
+    [Fact]
+    public void ABotHoldsTheDirectionTowardItsTarget()
+    {
+        Play.Match(calm: false);
+        Program.Wait(1.5f);
+        var bot = Play.Bots.First(b => b.actorStatus == ActorStatus.Normal && b.GetComponent<BotAI>().target != null);
+        var target = StepAsideAllBut(bot);
+        target.bodyTransform.position = bot.bodyTransform.position + new Vector3(5, 0, 0);
+        Program.Wait(0.6f);
+        var input = bot.GetComponent<CharacterInput>();
+        Assert.True(input.HoldRight());
+        Assert.False(input.HoldLeft());
+    }
+
+    [Fact]
+    public void TagsShowTheirActorsInViewAndMarkTheLocalPlayer()
+    {
+        Play.Match();
+        DemoActor2 me = Play.Me, bot = Play.Bots[0], behind = Play.Bots[1];
+        me.bodyTransform.position = new Vector3(1, 0, 4);
+        bot.bodyTransform.position = new Vector3(2, 0, 4);
+        behind.bodyTransform.position = new Vector3(2, 0, -4);
+        Program.Wait(0.2f);
+        var tag = bot.HUDBar.GetComponent<UIPlayerHUDTransform>();
+        Assert.True(tag.gameObject.activeSelf);
+        Assert.Equal(bot.NickName, tag.m_NameLabel.text);
+        Assert.Equal(bot.Country, tag.m_Country_S.spriteName);
+        Assert.False(behind.HUDBar.gameObject.activeSelf);
+        var mine = me.HUDBar.GetComponent<UIPlayerHUDTransform>();
+        Assert.True(mine.gameObject.activeSelf);
+        Assert.Equal("self_tip", mine.m_Country_S.spriteName);
+        Assert.False(mine.m_NameLabel.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void ADroppedConnectionShowsThePanelUntilTheMatchIsWon()
+    {
+        var game = Play.Match();
+        Play.Do("disconnect");
+        Assert.True(game.disConnectNode.activeSelf);
+        Play.Do("back");
+        Program.Wait(0.5f);
+        Assert.Equal("Lobby", EngineHost.ActiveSceneName);
+
+        game = Play.Match();
+        foreach (var bot in Play.Bots) Play.Do("fall " + bot.ViewId);
+        Program.Wait(1.5f);
+        Play.Do("disconnect");
+        Assert.False(game.disConnectNode.activeSelf);
     }
 
     static void Press(int times)
