@@ -61,7 +61,7 @@ public class AdsController : MonoBehaviour {
         IronSourceEvents.onRewardedVideoAdClickedEvent += RewardedVideoAdClickedEvent;
 
         Debug.Log("unity-script: IronSource.Agent.init");
-        IronSource.Agent.setUserId("uniqueUserId");
+        IronSource.Agent.setUserId(uniqueUserId);
         IronSource.Agent.init(appKey);
         // The first interstitial load is delayed 2 s after init.
         Invoke("LoadInterstitial", 2f);

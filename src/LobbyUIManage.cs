@@ -115,7 +115,7 @@ public class LobbyUIManage : MonoBehaviour {
         }
         else if (bodyIndex < 0)
         {
-            bodyIndex = 14;
+            bodyIndex = headList.Count - 1;
         }
         // A locked skin is only previewed with the lock tip; the saved choice stays on the last
         // owned skin.
@@ -139,7 +139,7 @@ public class LobbyUIManage : MonoBehaviour {
         }
         else if (bodyIndex < 0)
         {
-            bodyIndex = 14;
+            bodyIndex = headList.Count - 1;
         }
         if (UserDataManagement.GetSkinIsHave(nowSkinList[bodyIndex]))
         {
@@ -266,7 +266,11 @@ public class LobbyUIManage : MonoBehaviour {
         adsBtnObj.SetActive(!UserDataManagement.GetHasBuyRemoveAds());
         adsBtnObj.SetActive(false);
 
-        // Reapply the default skin and remap bodyIndex, as Start does.
+        // Rebuild the browse order for the wiped unlocks, then reapply the default skin, which is
+        // owned, and remap bodyIndex, as Start does.
+        nowSkinList.Clear();
+        Awake();
+        lockTips.SetActive(false);
         headList[UserDataManagement.GetPlayerBodyIndex()].SetActive(true);
         skinnedMesh.material = headList[UserDataManagement.GetPlayerBodyIndex()].GetComponent<HeadManage>().material;
         for (int i = 0; i < headList.Count; i++)

@@ -79,6 +79,14 @@ public class LobbyTests
         for (int i = 0; i < 6; i++) Play.Do("left");
         Assert.Equal(14, lobby.bodyIndex);
         Assert.Equal(0, UserDataManagement.GetPlayerBodyIndex());
+
+        // A scene with fourteen heads wraps left from the first position to the fourteenth.
+        Play.Do("right");
+        lobby.headList.RemoveAt(14);
+        lobby.nowSkinList.Remove(14);
+        Play.Do("left");
+        Assert.Equal(13, lobby.bodyIndex);
+        Assert.True(lobby.headList[13].activeSelf);
     }
 
     [Fact]
