@@ -37,33 +37,24 @@ public class CharacterInput : MonoBehaviour
     void Update()
     {
 
+        // Last frame's values are saved before clearing, so Press and Release compare this
+        // frame with the previous one.
+        this.wasLeft = this.left;
+        this.wasRight = this.right;
+        this.wasFire = this.fire;
+        this.wasSpecial = this.special;
+        this.wasThrow = this.bthrow;
+        this.wasJump = this.jump;
+        this.wasUp = this.up;
+        this.up = this.down = this.left = this.right = this.fire = this.jump = bthrow = false;
+        this.wasCrouch = this.crouch;
         if (photonView.IsMine && !isBot)
         {
-            // Last frame's values are saved before clearing, so Press and Release compare this
-            // frame with the previous one.
-            this.wasLeft = this.left;
-            this.wasRight = this.right;
-            this.wasFire = this.fire;
-            this.wasSpecial = this.special;
-            this.wasThrow = this.bthrow;
-            this.wasJump = this.jump;
-            this.wasUp = this.up;
-            this.up = this.down = this.left = this.right = this.fire = this.jump = bthrow = false;
-            this.wasCrouch = this.crouch;
             // The local player's presses come from the match buttons.
             this.fire = InputReader.TakeFire();
             this.crouch = InputReader.TakeCrouch();
         }
         else {
-            this.wasLeft = this.left;
-            this.wasRight = this.right;
-            this.wasFire = this.fire;
-            this.wasSpecial = this.special;
-            this.wasThrow = this.bthrow;
-            this.wasJump = this.jump;
-            this.wasUp = this.up;
-            this.up = this.down = this.left = this.right = this.fire = this.jump = bthrow = false;
-
             //网络消息的方向移动已经是2D平面了,不需要做额外处理
             var diff = actor.m_NetworkPosition - transform.position;
             //displacement to command
