@@ -344,7 +344,7 @@ public class DemoActor2 : MonoBehaviour, IPunObservable
             {
                 if(victim.actorStatus==ActorStatus.Normal)//拥抱时，被拥抱这可能是另外状态
                 {
-                    DoRasie(victim);
+                    DoRaise(victim);
                     byte eventCode = (byte)GameDirector2.EventCode.Raise;
                     int[] content = new[] { this.m_PhotonView.ViewID, beRaiseId };
                     PhotonNetwork.RaiseEvent(eventCode, content, new RaiseEventOptions { Receivers = ReceiverGroup.Others }, new SendOptions { Reliability = true });
@@ -353,16 +353,16 @@ public class DemoActor2 : MonoBehaviour, IPunObservable
         }
     }
 
-    public void DoRasie(DemoActor2 rasied)
+    public void DoRaise(DemoActor2 raised)
     {
-        rasied.actorStatus = ActorStatus.BeRaised;
-        rasied.relateId = this.ViewId;
-        rasied.mActionControl.curInteractionObj = this.mActionControl;
-        rasied.mActionControl.mState = State.BeDrag;
+        raised.actorStatus = ActorStatus.BeRaised;
+        raised.relateId = this.ViewId;
+        raised.mActionControl.curInteractionObj = this.mActionControl;
+        raised.mActionControl.mState = State.BeDrag;
 
         this.actorStatus = ActorStatus.Raising;
-        this.relateId = rasied.ViewId;
-        this.mActionControl.curInteractionObj = rasied.mActionControl;
+        this.relateId = raised.ViewId;
+        this.mActionControl.curInteractionObj = raised.mActionControl;
         this.mActionControl.mState = State.Lift;
     }
 
@@ -383,7 +383,7 @@ public class DemoActor2 : MonoBehaviour, IPunObservable
         }
     }
 
-    public void DoDrop(DemoActor2 droped, Vector3 position, Quaternion rotation)
+    public void DoDrop(DemoActor2 dropped, Vector3 position, Quaternion rotation)
     {
         this.actorStatus = ActorStatus.Normal;
         this.lastDropId = 0;
@@ -393,14 +393,14 @@ public class DemoActor2 : MonoBehaviour, IPunObservable
         bodyTransform.position = position;
         bodyTransform.rotation = rotation;
 
-        if (droped != null)
+        if (dropped != null)
         {
-            droped.actorStatus = ActorStatus.Flying;
-            droped.relateId = 0;
-            droped.lastDropId = this.ViewId;
-            droped.mActionControl.beThrowDir = bodyTransform.eulerAngles;
-            droped.mActionControl.mState = State.BeThrow;
-            droped.mActionControl.curInteractionObj = null;
+            dropped.actorStatus = ActorStatus.Flying;
+            dropped.relateId = 0;
+            dropped.lastDropId = this.ViewId;
+            dropped.mActionControl.beThrowDir = bodyTransform.eulerAngles;
+            dropped.mActionControl.mState = State.BeThrow;
+            dropped.mActionControl.curInteractionObj = null;
         }
 
     }
@@ -416,7 +416,7 @@ public class DemoActor2 : MonoBehaviour, IPunObservable
         {
             DoStruggle(DemoActor2.GetActor(this.relateId));
             byte eventCode = (byte)GameDirector2.EventCode.Struggle;
-            int[] content = new int[] { this.m_PhotonView.ViewID, this.relateId };     // Array contains info bytes, sender, reciever
+            int[] content = new int[] { this.m_PhotonView.ViewID, this.relateId };     // Array contains follow info: struggler id, raiser id
             PhotonNetwork.RaiseEvent(eventCode, content, new RaiseEventOptions { Receivers = ReceiverGroup.Others }, new SendOptions { Reliability = true });
             this.relateId = 0;
         }

@@ -38,11 +38,11 @@ public partial class GameDirector2 : MonoBehaviourPunCallbacks, IOnEventCallback
                     int[] datas = ((int[])photonEvent.CustomData);
                     if (datas.Length != 2)
                         return;
-                    DemoActor2 actorThatStruggled = DemoActor2.GetActor(datas[0]);
+                    DemoActor2 raiser = DemoActor2.GetActor(datas[0]);
                     DemoActor2 victim = DemoActor2.GetActor(datas[1]);
-                    if (actorThatStruggled != null && victim != null)
+                    if (raiser != null && victim != null)
                     {
-                        actorThatStruggled.DoRasie(victim);
+                        raiser.DoRaise(victim);
                     }
                 }
                 break;
@@ -52,12 +52,12 @@ public partial class GameDirector2 : MonoBehaviourPunCallbacks, IOnEventCallback
                     if (data.Length != 4)
                         return;
                     DemoActor2 dropper = DemoActor2.GetActor((int)data[0]);
-                    DemoActor2 droped = DemoActor2.GetActor((int)data[1]);
+                    DemoActor2 dropped = DemoActor2.GetActor((int)data[1]);
                     Vector3 position = (Vector3)data[2];
                     Quaternion rotation = (Quaternion)data[3];
-                    if (dropper != null && droped != null)
+                    if (dropper != null && dropped != null)
                     {
-                        dropper.DoDrop(droped, position, rotation);
+                        dropper.DoDrop(dropped, position, rotation);
                     }
                 }
                 break;
@@ -67,10 +67,10 @@ public partial class GameDirector2 : MonoBehaviourPunCallbacks, IOnEventCallback
                     if (datas.Length != 2)
                         return;
                     DemoActor2 victim = DemoActor2.GetActor(datas[0]);
-                    DemoActor2 dropper = DemoActor2.GetActor(datas[1]);
-                    if (victim != null && dropper != null)
+                    DemoActor2 raiser = DemoActor2.GetActor(datas[1]);
+                    if (victim != null && raiser != null)
                     {
-                        victim.DoStruggle(dropper);
+                        victim.DoStruggle(raiser);
                     }
                 }
                 break;
