@@ -69,7 +69,7 @@ public class ActionControl : MonoBehaviour
                 SetState(_mState);
                 if(isMine)
                 {
-                    GameUIManage.mInstance.ActiveBreakFreeLogo(_mState == State.BeDrag ? true : false);
+                    GameUIManage.mInstance.ActiveBreakFreeLogo(_mState == State.BeDrag);
                 }
             }
         }

@@ -65,7 +65,7 @@ public class DemoActor2 : MonoBehaviour, IPunObservable
     {
         get
         {
-            return (string)((object[])m_PhotonView.InstantiationData)[1];
+            return (string)m_PhotonView.InstantiationData[1];
         }
     }
 
@@ -73,7 +73,7 @@ public class DemoActor2 : MonoBehaviour, IPunObservable
     {
         get
         {
-            return (string)((object[])m_PhotonView.InstantiationData)[0];
+            return (string)m_PhotonView.InstantiationData[0];
         }
     }
 
@@ -97,7 +97,7 @@ public class DemoActor2 : MonoBehaviour, IPunObservable
     {
         get
         {
-            return (int)((object[])m_PhotonView.InstantiationData)[2];
+            return (int)m_PhotonView.InstantiationData[2];
         }
     }
 

@@ -124,8 +124,8 @@ public class GameUIManage : MonoBehaviour
         {
             joystickNode.gameObject.SetActive(false);
         }
-        topRightNode.gameObject.SetActive(false);
-        bottomRightNode.gameObject.SetActive(false);
+        topRightNode.SetActive(false);
+        bottomRightNode.SetActive(false);
         isGameOver = true;
 
         rankLabel.text = rank.ToString();

@@ -35,13 +35,13 @@ public class UIRootHUD : MonoBehaviour
         UIPlayerHUDTransform UI;
         if (isSelf)
         {
-            UI = Instantiate(m_SELF_UI) as UIPlayerHUDTransform;
+            UI = Instantiate(m_SELF_UI);
         }else
         {
-            UI = Instantiate(m_UI) as UIPlayerHUDTransform;
+            UI = Instantiate(m_UI);
         }
         UI.gameObject.SetActive(false);
-        a_UIPlayerHUD.UI = UI.gameObject.transform;
+        a_UIPlayerHUD.UI = UI.transform;
         a_UIPlayerHUD.ChampionTip = UI.m_Champion_S.transform;
         a_UIPlayerHUD.mainCamera = Camera.main;
         a_UIPlayerHUD.m_LayerMask = m_LayerMask;

@@ -102,7 +102,7 @@ public class UserDataManagement : MonoBehaviour {
         // ActivateSkin.
         if (skinId <= 4)
             return true;
-        return PlayerPrefs.GetInt("SkinActivation_" + skinId, 0) >= 1 ? true : false;
+        return PlayerPrefs.GetInt("SkinActivation_" + skinId, 0) >= 1;
     }
     public static void ActivateSkin(int skinId)
     {
