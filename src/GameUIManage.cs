@@ -339,16 +339,14 @@ public class GameUIManage : MonoBehaviour
             {
                 resultNode.SetActive(false);
                 skinAdsNode.SetActive(true);
-                Transform[] tempObjs = playerSkinManage.GetComponentsInChildren<Transform>();
-                foreach (var tempObj in tempObjs)
+                foreach (var child in playerSkinManage.GetComponentsInChildren<Transform>())
                 {
                     // Moves the whole preview model onto layer 4 so it is drawn by the camera that
                     // renders that layer.
-                    tempObj.gameObject.layer = 4;
+                    child.gameObject.layer = 4;
                 }
-                int tempAdsSkinId = noHaveSkinIds[Random.Range(0, noHaveSkinIds.Count)];
-                adsSkinId = tempAdsSkinId;
-                playerSkinManage.ShowSkin(tempAdsSkinId);
+                adsSkinId = noHaveSkinIds[Random.Range(0, noHaveSkinIds.Count)];
+                playerSkinManage.ShowSkin(adsSkinId);
             }
             else
             {

@@ -21,8 +21,8 @@ public class UIPlayerHUD : MonoBehaviour
     [SerializeField] private Transform m_Head_D;// 头的位置
     public float mFomat = 10f;
     [SerializeField] private bool mUIActive = true;
-    Vector3 ff = new Vector3();
-    Vector3 pt = new Vector3();
+    Vector3 uiPoint = new Vector3();
+    Vector3 screenPoint = new Vector3();
     RaycastHit hit;
     private int mFPSinterval = 0;
     bool isGenerate = true;
@@ -103,18 +103,18 @@ public class UIPlayerHUD : MonoBehaviour
         newFomat = mFomat / Vector3.Distance(m_Head_D.position, mainCamera.transform.position);
         // The tag sits 2.8 units above the head; a negative screen z means the point is behind the
         // camera.
-        pt = (mainCamera.WorldToScreenPoint(m_Head_D.position + Vector3.up * 2.8f));//第二个参数是HUD高度
-        ff = GameUI.Instance.GetUiCamera.ScreenToWorldPoint(pt);
-        ff.z = 0;
+        screenPoint = mainCamera.WorldToScreenPoint(m_Head_D.position + Vector3.up * 2.8f);//第二个参数是HUD高度
+        uiPoint = GameUI.Instance.GetUiCamera.ScreenToWorldPoint(screenPoint);
+        uiPoint.z = 0;
 
-        if (pt.x < 0 || pt.y < 0 || pt.z < 0)
+        if (screenPoint.x < 0 || screenPoint.y < 0 || screenPoint.z < 0)
         {
             mUIActive = false;
         }
         else
         {
             // Moving halfway each frame smooths the follow and gives the tag a slight sway.
-            UI.position = Vector3.Lerp(UI.position, ff, 0.5f);//控制跟随速度,触发摇晃
+            UI.position = Vector3.Lerp(UI.position, uiPoint, 0.5f);//控制跟随速度,触发摇晃
             // Dividing by the current field of view keeps the on-screen size steady when the
             // camera zooms away from the default 55.
             UI.localScale = Vector3.one * newFomat * mDefaultFov / mainCamera.fieldOfView;

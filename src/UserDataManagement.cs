@@ -49,8 +49,7 @@ public class UserDataManagement : MonoBehaviour {
         else
         {
             // Subtraction clamps at 0: a score of 30 minus 50 stores 0. Adding is not clamped.
-            int nowScore = GetPlayerScore();
-            int newScore = nowScore - changeScore;
+            int newScore = GetPlayerScore() - changeScore;
             if (newScore <= 0)
                 newScore = 0;
             PlayerPrefs.SetInt("PlayerScore",newScore);
