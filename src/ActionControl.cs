@@ -135,7 +135,7 @@ public class ActionControl : MonoBehaviour
             case State.BeDrag:
                 SetLeftHandLockStatus(false);
                 SetRightHandLockStatus(false);
-                BeDragedNLifted();
+                BeDraggedAndLifted();
                 break;
             case State.Lift:
                 Lift();
@@ -251,7 +251,7 @@ public class ActionControl : MonoBehaviour
         leftDrag.HandDragForce();
         rightDrag.HandDragForce();
     }
-    void BeDragedNLifted()
+    void BeDraggedAndLifted()
     {
         // Limbs go limp only when someone is holding this player.
         if(curInteractionObj == null)
